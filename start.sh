@@ -5,14 +5,9 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build SrLov.csproj -v q -nologo
-if command -v cupsd >/dev/null 2>&1; then
-  pgrep -x cupsd >/dev/null || cupsd
-  sleep 1
-  lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd
-  lpadmin -d PDF
-fi
+sh stubs/cups.sh
 if [ -z "$DISPLAY" ]; then
   export DISPLAY=:99
   pgrep -x Xvfb >/dev/null || { Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 & sleep 2; }
 fi
-PATH="$PWD/stubs/bin:$PATH" MONO_IOMAP=all exec mono bin/SrLov.exe
+LANG="${LANG:-cs_CZ.UTF-8}" PATH="$PWD/stubs/bin:$PATH" MONO_IOMAP=all exec mono bin/SrLov.exe

@@ -89,7 +89,7 @@ namespace SrLovNS {
 			 .Replace("$pohlavi$", ucastnik.PohlaviToText("Pes", "Fena", "Pes/fena"))
 			 .Replace("$a$", ucastnik.PohlaviToText(string.Empty, "a", "(a)"))
 			 .Replace("$majitel$", ucastnik.Majitel.ToRtf())
-			 .Replace("$plemeno$", ucastnik.Plemeno)
+			 .Replace("$plemeno$", ucastnik.Plemeno.ToRtf())
 			 .Replace("$poradi$", ucastnik.Poradi.ToString())
 			 .Replace("$tituly$", Vstup.GetTituly(ucastnik.Flags, -1).ToRtf())
 			 .Replace("$vudce$", ucastnik.Vudce.ToRtf())
@@ -134,7 +134,7 @@ namespace SrLovNS {
 
 			StringBuilder ucastnici = new StringBuilder(1024);
 			foreach (var ucastnik in query) {
-				ucastnici.Append(ucastnik.Plemeno).Append(RtfTab).Append(ucastnik.JmenoPohlavi.ToRtf()).Append(RtfTab).Append(zk.FetchFlags(ucastnik)).Append(RtfTab).Append(ucastnik.Majitel.ToRtf()).AppendLine(RtfPara)
+				ucastnici.Append(ucastnik.Plemeno.ToRtf()).Append(RtfTab).Append(ucastnik.JmenoPohlavi.ToRtf()).Append(RtfTab).Append(zk.FetchFlags(ucastnik)).Append(RtfTab).Append(ucastnik.Majitel.ToRtf()).AppendLine(RtfPara)
 				 .Append(RtfTab).AppendFormat("{0}, {1:d}", ucastnik.CisloZapisu.ToRtf(), ucastnik.DatumNarozeni).Append(RtfTab).Append(RtfTab).Append(ucastnik.AdresaMajitele.ToRtf()).Append(RtfPara).AppendLine(RtfPara);
 			}
 			buffer.Replace("$ucastnici$", ucastnici.ToString());
@@ -172,8 +172,8 @@ namespace SrLovNS {
 
 			StringBuilder ucastnici = new StringBuilder(1024);
 			foreach (var ucastnik in query) {
-				ucastnici.Append(ucastnik.JmenoPohlavi.ToRtf()).Append(RtfTab).Append(ucastnik.Plemeno).Append(RtfTab)
-				 .Append(ucastnik.CisloZapisu.ToRtf()).Append(RtfTab).Append(ucastnik.Identifikace).Append(RtfTab).Append(ucastnik.Vudce.ToRtf()).Append(RtfTab)
+				ucastnici.Append(ucastnik.JmenoPohlavi.ToRtf()).Append(RtfTab).Append(ucastnik.Plemeno.ToRtf()).Append(RtfTab)
+				 .Append(ucastnik.CisloZapisu.ToRtf()).Append(RtfTab).Append(ucastnik.Identifikace.ToRtf()).Append(RtfTab).Append(ucastnik.Vudce.ToRtf()).Append(RtfTab)
 				 .Append(ucastnik.CisloLU.ToString("D5")).AppendLine(RtfPara).AppendLine(RtfPara);
 			}
 			buffer.Replace("$ucastnici$", ucastnici.ToString());
