@@ -10,4 +10,6 @@ if [ -z "$DISPLAY" ]; then
   export DISPLAY=:99
   pgrep -x Xvfb >/dev/null || { Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 & sleep 2; }
 fi
-LANG="${LANG:-cs_CZ.UTF-8}" PATH="$PWD/stubs/bin:$PATH" MONO_IOMAP=all exec mono bin/SrLov.exe
+# Czech dates and numbers where that locale is generated (package locales), else plain UTF-8 files.
+if locale -a 2>/dev/null | grep -qi "^cs_CZ.utf8"; then export LANG=cs_CZ.UTF-8; else export LANG=C.UTF-8; fi
+PATH="$PWD/stubs/bin:$PATH" MONO_IOMAP=all exec mono bin/SrLov.exe

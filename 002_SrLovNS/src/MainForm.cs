@@ -81,8 +81,8 @@ public sealed class MainForm : Form {
     // The system folder sits beside the trial folders but is not a trial. Remove needs an exact,
     // case-sensitive match.
     ZkouskyComboBox.Items.Remove("system");
-    ZkouskyComboBox.SelectedItem = Settings.WorkFolderShort;
     CountLabel.Text = string.Empty;
+    ZkouskyComboBox.SelectedItem = Settings.WorkFolderShort;
   }
 
 //=============================================================================
