@@ -227,18 +227,18 @@ namespace SrLovNS
                         // Tooltips appear only in the web version (tisk false). The printed sheet
                         // omits the title attribute.
                         sw.Write("<td{0} class=\"cn{1}\">{2}</td>", tisk ? "" : " title=\"" + tooltip + "\"", vysl.IsLimitni ? " seda" : "", vysl.ZnamkaPlusVolba);
-                        int idx = rad.GetIndexSouhrn(disc);
-                        // A subtotal cell follows a discipline only when GetIndexSouhrn returns an
-                        // index other than -1. The header loop uses the same test, so header and
-                        // body columns stay aligned.
-                        if (subTotal && idx != -1) {
-                            Summary souhrn = rad.Souhrny[idx];
-                            TVysledekSouhrn vysledekSouhrn = radek.VysledkySouhrnu[idx];
-                            sw.Write("<td{1} class=\"cn{2}\">{0}</td>", uspel ? vysledekSouhrn.Body.ToString() : '-'.ToString(), tisk ? "" : " title=\"" + souhrn.Popis + "\"", vysledekSouhrn.IsLimitni ? " seda" : "");
-                        }
                     }
                     else
                         sw.WriteTd('X', "cn");
+                    int idx = rad.GetIndexSouhrn(disc);
+                    // A subtotal cell follows a discipline only when GetIndexSouhrn returns an
+                    // index other than -1. The header loop uses the same test, so header and
+                    // body columns stay aligned.
+                    if (subTotal && idx != -1) {
+                        Summary souhrn = rad.Souhrny[idx];
+                        TVysledekSouhrn vysledekSouhrn = radek.VysledkySouhrnu[idx];
+                        sw.Write("<td{1} class=\"cn{2}\">{0}</td>", uspel ? vysledekSouhrn.Body.ToString() : '-'.ToString(), tisk ? "" : " title=\"" + souhrn.Popis + "\"", vysledekSouhrn.IsLimitni ? " seda" : "");
+                    }
                 }
                 if (uspel) {
                     // Prize text comes from Constants.Ceny indexed by Cena. 'R' is appended when
@@ -516,14 +516,13 @@ namespace SrLovNS
                 for (int disc = 0; disc < Vstup.MaxDisciplin; disc++) {
                     // Rows with fewer grades than MaxDisciplin are padded with 'X' cells, keeping
                     // every row as wide as the header.
-                    if (disc < radek.PocetZnamek) {
+                    if (disc < radek.PocetZnamek)
                         sw.WriteTd(radek.Vysledky[disc].ZnamkaPlusVolba, "cn");
-                        int idx = rad.GetIndexSouhrn(disc);
-                        if (subTotal && idx != -1)
-                            sw.WriteTd(radek.SumaSouhrn(idx), "cn");
-                        }
                     else
                         sw.WriteTd('X', "cn");
+                    int idx = rad.GetIndexSouhrn(disc);
+                    if (subTotal && idx != -1)
+                        sw.WriteTd(radek.SumaSouhrn(idx), "cn");
                 }
                 sw.WriteLine("</tr>");
             }

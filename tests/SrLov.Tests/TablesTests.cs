@@ -16,6 +16,7 @@ namespace SrLovNS.Tests {
             Assert.Contains("<td class=\"bold rg\">1</td><td>Dora, fena</td>", html);
             Assert.Contains("&nbsp;80&nbsp;(15)</td>", html);
             Assert.Contains("<td>CACIT, CACT</td>", html);
+            Assert.Contains("<td class=\"cn\">X</td><td class=\"cn\">-</td>", html);
             Assert.Contains("<td colspan=\"3\">odvolán</td>", html);
         }
 
@@ -51,7 +52,7 @@ namespace SrLovNS.Tests {
             Vstup.InitPrubezna();
             Tabulky.TabPrubezna(Vstup.Ucastnici.OrderBy(u => u.Los), true);
             string html = TestTrial.Read("Tab_prubezna.html");
-            Assert.Contains("<td class=\"cn\">4</td><td class=\"cn\">65</td><td class=\"cn\">X</td>", html);
+            Assert.Contains("<td class=\"cn\">4</td><td class=\"cn\">65</td><td class=\"cn\">X</td><td class=\"cn\">X</td><td class=\"cn\">0</td>", html);
         }
 
         [Fact]
