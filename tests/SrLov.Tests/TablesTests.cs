@@ -33,6 +33,19 @@ namespace SrLovNS.Tests {
         }
 
         [Fact]
+        public void MemorialTableShowsEverySummaryAndTheJudgesDecision() {
+            TestTrial.Create("Memorial", "Memorial");
+            Vstup.InitZkouskaComplete();
+            var query = Vstup.Ucastnici.OrderBy(u => u);
+            Vstup.SetPoradi(query);
+            Tabulky.TabCelkovaMemKP(query, true);
+            string html = TestTrial.Read("Tab_celkova.html");
+            Assert.Contains("<div>Les&nbsp;a&nbsp;voda</div>", html);
+            Assert.Contains("<td class=\"bold cn\">IR</td><td class=\"bold rg\">1</td>", html);
+            Assert.Contains("<td class=\"cn\">26</td><td class=\"cn bold\">&nbsp;&nbsp;76</td><td class=\"bold cn\">II</td><td class=\"bold rg\">2</td><td>CACIT</td>", html);
+        }
+
+        [Fact]
         public void JudgesSheetsFollowTheDraw() {
             TestTrial.Create("Rozhodci");
             Vstup.InitZkouska();
