@@ -8,6 +8,12 @@ using Xunit;
 namespace SrLovNS.Tests {
     /// <summary>Copies a trial of data/ into a fresh folder beside the program and selects it.</summary>
     static class TestTrial {
+        /// <summary>The card printer: CUPS with the cups-pdf printer, as start.sh and .ci/run have it.</summary>
+        static TestTrial() {
+            using (var cups = System.Diagnostics.Process.Start("sh", Path.Combine(Settings.SrlFolder, "..", "..", "..", "..", "..", "stubs", "cups.sh")))
+                cups.WaitForExit();
+        }
+
         internal static string Create(string name, string source = "Podzim") {
             string folder = Path.Combine(Settings.SrlFolder, name);
             if (Directory.Exists(folder))
