@@ -29,18 +29,13 @@ namespace SrLovNS {
         /// <summary>The dogs of a file in the Psi.txt format, each from its JMENO line.</summary>
         internal static List<List<String>> ReadRecords(String fileName) {
             var records = new List<List<String>>();
-            if (!File.Exists(fileName))
-                return records;
-            foreach (String line in File.ReadAllLines(fileName, Encoding.Default)) {
-                int ix = line.IndexOf('=');
-                if (ix < 0 || line.IsComment())
-                    continue;
-                String key = line.Substring(0, ix).Trim();
-                if (key == "JMENO")
-                    records.Add(new List<String>());
-                if (records.Count > 0 && Klice.Contains(key))
-                    records.Last().Add(line.Trim());
-            }
+            if (File.Exists(fileName))
+                Utils.ProcessFileData(fileName, (key, value) => {
+                    if (key == "JMENO")
+                        records.Add(new List<String>());
+                    if (records.Count > 0 && Klice.Contains(key))
+                        records.Last().Add(key + "=" + value);
+                });
             return records;
         }
 

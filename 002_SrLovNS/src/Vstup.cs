@@ -165,11 +165,9 @@ namespace SrLovNS {
         static List<String> Peek(String fileName, String key) {
             var values = new List<String>();
             try {
-                foreach (String line in File.ReadAllLines(fileName.InWorkFolder(), Encoding.Default)) {
-                    int ix = line.IndexOf('=');
-                    if (ix > 0 && !line.IsComment() && line.Substring(0, ix).Trim() == key)
-                        values.Add(line.Substring(ix + 1).Trim());
-                }
+                String path = fileName.InWorkFolder();
+                if (File.Exists(path))
+                    Utils.ProcessFileData(path, (k, v) => { if (k == key) values.Add(v); });
             }
             catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ArgumentException) { }
             return values;

@@ -10,9 +10,12 @@ namespace SrLovNS.Tests {
     static class TestTrial {
         /// <summary>The card printer: CUPS with the cups-pdf printer, as start.sh and .ci/run have it.</summary>
         static TestTrial() {
-            using (var cups = System.Diagnostics.Process.Start("sh", Path.Combine(Settings.SrlFolder, "..", "..", "..", "..", "..", "stubs", "cups.sh")))
+            using (var cups = System.Diagnostics.Process.Start("sh", Path.Combine(Stubs, "cups.sh")))
                 cups.WaitForExit();
         }
+
+        /// <summary>The repository's stubs/ folder, from the test output folder.</summary>
+        internal static string Stubs => Path.GetFullPath(Path.Combine(Settings.SrlFolder, "..", "..", "..", "..", "..", "stubs"));
 
         internal static string Create(string name, string source = "Podzim") {
             string folder = Path.Combine(Settings.SrlFolder, name);

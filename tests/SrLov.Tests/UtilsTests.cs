@@ -5,7 +5,7 @@ using Xunit;
 namespace SrLovNS.Tests {
     public class UtilsTests {
         static string Out() {
-            string bin = Path.GetFullPath(Path.Combine(Settings.SrlFolder, "..", "..", "..", "..", "..", "stubs", "bin"));
+            string bin = Path.Combine(TestTrial.Stubs, "bin");
             if (!Environment.GetEnvironmentVariable("PATH").StartsWith(bin))
                 Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
             string output = Path.Combine(Settings.SrlFolder, "stub-out");
