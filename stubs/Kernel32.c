@@ -102,6 +102,13 @@ static int find_section(Lines *l, const char *section, int *first, int *end) {
     return 0;
 }
 
+/* A new "key=value" line. */
+static char *entry(const char *k, const char *v) {
+    char *line = malloc(strlen(k) + strlen(v) + 2);
+    sprintf(line, "%s=%s", k, v);
+    return line;
+}
+
 static int write_lines(const char *file, Lines *l) {
     FILE *f = fopen(file, "w");
     if (!f) return 0;
@@ -138,8 +145,7 @@ int WritePrivateProfileStringW(const wchar16 *app, const wchar16 *key, const wch
             l.line = realloc(l.line, sizeof(char *) * (l.count + 2));
             l.line[l.count] = malloc(strlen(a) + 3);
             sprintf(l.line[l.count++], "[%s]", a);
-            l.line[l.count] = malloc(strlen(k) + strlen(v) + 2);
-            sprintf(l.line[l.count++], "%s=%s", k, v);
+            l.line[l.count++] = entry(k, v);
         }
     } else if (!k) {
         for (int i = first; i < end; i++) { free(l.line[i]); l.line[i] = NULL; }
@@ -149,18 +155,14 @@ int WritePrivateProfileStringW(const wchar16 *app, const wchar16 *key, const wch
             if (l.line[i] && key_value(l.line[i], k)) {
                 free(l.line[i]);
                 l.line[i] = NULL;
-                if (v && !found) {
-                    l.line[i] = malloc(strlen(k) + strlen(v) + 2);
-                    sprintf(l.line[i], "%s=%s", k, v);
-                }
+                if (v && !found) l.line[i] = entry(k, v);
                 found = 1;
             }
         }
         if (!found && v) {
             l.line = realloc(l.line, sizeof(char *) * (l.count + 1));
             memmove(l.line + end + 1, l.line + end, sizeof(char *) * (l.count - end));
-            l.line[end] = malloc(strlen(k) + strlen(v) + 2);
-            sprintf(l.line[end], "%s=%s", k, v);
+            l.line[end] = entry(k, v);
             l.count++;
         }
     }
