@@ -20,9 +20,9 @@ namespace SrLovNS {
             foreach (var item in itemArray) {
                 var trimmed = item.Trim();
                 var divider = trimmed.IndexOf('=');
-                // Lines without '=' or marked as comments are skipped, and only the first '='
-                // splits key from value.
-                if (divider != -1 && !trimmed.IsComment()) {
+                // Lines without a key before '=' or marked as comments are skipped, and only the
+                // first '=' splits key from value.
+                if (divider > 0 && !trimmed.IsComment()) {
                     var title = trimmed.Substring(0, divider);
                     try {
                         // Keys and values keep any spaces next to '='; only the whole line is

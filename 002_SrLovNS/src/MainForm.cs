@@ -505,7 +505,7 @@ public sealed class MainForm : Form {
     string folderName = string.Empty;
     if (Utils.InputBox("Nové zkoušky", "Název složky zkoušek", ref folderName) != DialogResult.OK)
       return;
-    foreach (char invalidChar in Path.GetInvalidPathChars()) {
+    foreach (char invalidChar in Path.GetInvalidFileNameChars()) {
       if (folderName.Contains(invalidChar)) {
         Utils.Problem(string.Format("Nepovolený znak '{0}' v názevu složky.", invalidChar));
         return;

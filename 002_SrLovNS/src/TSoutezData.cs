@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace SrLovNS {
     public sealed class TSoutezData {
@@ -22,8 +23,8 @@ namespace SrLovNS {
             Flags = new HashSet<Char>(divided[1]);
             Body = divided[2].ToInt32();
             Cena = divided[3].ToInt32();
-            // Convert.ToSingle uses the current culture's decimal separator.
-            Procento = Convert.ToSingle(divided[4]);
+            // Vysledky.txt holds the percentage with a dot on any machine.
+            Procento = Convert.ToSingle(divided[4], CultureInfo.InvariantCulture);
             SoucetPZ = divided[5].ToInt32();
         }
     }

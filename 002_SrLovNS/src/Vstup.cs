@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -123,7 +124,7 @@ namespace SrLovNS {
             foreach (TUcastnik u in Ucastnici.OrderBy(u => u)) {
                 int rank = u.Uspel ? ++poradi : 99;
                 if (u.CisloZapisu.Length > 0)
-                    sw.WriteLine("{0}={1};{2};{3};{4};{5};{6}", u.CisloZapisu, rank, new String(u.Flags.ToArray()), u.Body, u.Cena, u.Procento, u.SoucetPZ);
+                    sw.WriteLine("{0}={1};{2};{3};{4};{5};{6}", u.CisloZapisu, rank, new String(u.Flags.ToArray()), u.Body, u.Cena, u.Procento.ToString(CultureInfo.InvariantCulture), u.SoucetPZ);
             }
             sw.Close();
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -6,6 +7,9 @@ namespace SrLovNS.Tests {
     public class SoutezTests {
         [Fact]
         public void CompetitionRanksBothTrialsAndGivesTheCup() {
+            // The trials' results are written under one culture and read under another.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
             TestTrial.Create("Sout1");
             Vstup.InitZkouskaComplete();
             TestTrial.Create("Sout2");
@@ -13,7 +17,13 @@ namespace SrLovNS.Tests {
             Vstup.InitZkouskaComplete();
             string folder = TestTrial.Create("Soutez");
             File.AppendAllText(Path.Combine(folder, "Zkousky.txt"), "SOUTEZ=SVP\nNAZEVSOUTEZ=Soutěž O pohár\nPOHAR=Pohár vítěze\nZKOUSKA1=Sout1\nZKOUSKA2=Sout2\n");
-            Vstup.InitSoutez();
+            CultureInfo.CurrentCulture = new CultureInfo("cs-CZ");
+            try {
+                Vstup.InitSoutez();
+            }
+            finally {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.True(Vstup.IsSoutez);
             var query = Vstup.Ucastnici.Where(u => u.Soutez.Startoval);
             SoutezType.Sort(ref query);
