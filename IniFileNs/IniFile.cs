@@ -84,9 +84,9 @@ namespace IniFileNs
     internal static class NativeMethods
     {
         [DllImport("Kernel32", EntryPoint = "WritePrivateProfileString", CharSet = CharSet.Unicode)]
-        internal static extern int WritePrivateProfileString(string IpApplicationName, string IpKeyName, string IpString, string IpFileName);
+        internal static extern int WritePrivateProfileString(string lpApplicationName, string lpKeyName, string lpString, string lpFileName);
 
         [DllImport("Kernel32", EntryPoint = "GetPrivateProfileString", CharSet = CharSet.Unicode)]
-        internal static extern int GetPrivateProfileString(string IpApplicationName, string IpKeyName, string IpDefault, StringBuilder IPReturnedString, int nsize, string IpFileName);
+        internal static extern int GetPrivateProfileString(string lpApplicationName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
     }
 }
