@@ -23,8 +23,7 @@ namespace SrLovNS {
             // separated by semicolons; shorter data is one plain record.
             if (data.Length > 9) {
                 dataObj = new Dictionary<char,String>();
-                var array = data.Split(';');
-                foreach (var p in array) {
+                foreach (var p in data.Split(';')) {
                     // The key is the first character and the payload starts after the separator at
                     // index 1; a repeated key throws ArgumentException.
                     DataDict.Add(p[0], p.Substring(2));

@@ -48,17 +48,17 @@ namespace SrLovNS {
 			// After the header loop, sloupec is one past the last header column, so five lines in
 			// the file give sloupec = 6.
 			int r = 5;
-			foreach (var vystava in query) {
+			foreach (var ucastnik in query) {
 				// Every cell up to the last header column gets a border and a blank value first,
 				// so the unfilled payment columns still print as a boxed grid.
 				for (int c = 1; c < sloupec; c++) {
 					xls[r, c].Border = (BorderType)0x1010101;
 					xls.WriteCell(r, c, ' ');
 				}
-				xls.WriteCell(r, 1, vystava.Vudce);
-				xls.WriteCell(r, 2, vystava.Jmeno);
-				xls.WriteCell(r, 3, vystava.Plemeno);
-				xls.WriteCell(r, 4, vystava.Identifikace);
+				xls.WriteCell(r, 1, ucastnik.Vudce);
+				xls.WriteCell(r, 2, ucastnik.Jmeno);
+				xls.WriteCell(r, 3, ucastnik.Plemeno);
+				xls.WriteCell(r, 4, ucastnik.Identifikace);
 				r++;
 			}
 
@@ -68,8 +68,8 @@ namespace SrLovNS {
 		/// <summary>Seznam u vyveseni</summary>
 		internal static void TabFoto(IEnumerable<TUcastnik> query) {
 			StreamWriter streamWriter = new StreamWriter("Tab_foto.txt".InWorkFolder(), false, Encoding.Default);
-			foreach (var vystava in query)
-				streamWriter.WriteLine("{0} {1}, {2} {3}", vystava.Plemeno, vystava.Jmeno, Regex.IsMatch(vystava.Vudce, @"á |á$|á,") ? "vůdkyně" : "vůdce", vystava.Vudce);
+			foreach (var ucastnik in query)
+				streamWriter.WriteLine("{0} {1}, {2} {3}", ucastnik.Plemeno, ucastnik.Jmeno, Regex.IsMatch(ucastnik.Vudce, @"á |á$|á,") ? "vůdkyně" : "vůdce", ucastnik.Vudce);
 			streamWriter.Close();
 		}
 
@@ -115,31 +115,31 @@ namespace SrLovNS {
 		}
 
 		internal static void ZpravaCactCacit(IEnumerable<TUcastnik> query, bool cacit) {
-			string s1;
-			string s2;
-			KeyValueList zk;
+			string souborZpravy;
+			string souborVzoru;
+			KeyValueList tituly;
 			if (cacit) {
-				s1 = "Zprava_CACIT_{0}.rtf";
-				s2 = "Vzor_ZP_CACIT.rtf";
+				souborZpravy = "Zprava_CACIT_{0}.rtf";
+				souborVzoru = "Vzor_ZP_CACIT.rtf";
 				// The letters are keys that FetchFlags looks up against the entrant. The CACIT
 				// report uses A and B, and the CACT report uses C and D.
-				zk = KeyValueList.CreateFromString("A=CACIT;B=R-CACIT");
+				tituly = KeyValueList.CreateFromString("A=CACIT;B=R-CACIT");
 			} else {
-				s1 = "Zprava_CACT_{0}.rtf";
-				s2 = "Vzor_ZP_CACT.rtf";
-				zk = KeyValueList.CreateFromString("C=CACT;D=R-CACT");
+				souborZpravy = "Zprava_CACT_{0}.rtf";
+				souborVzoru = "Vzor_ZP_CACT.rtf";
+				tituly = KeyValueList.CreateFromString("C=CACT;D=R-CACT");
 			}
-			StringBuilder buffer = new StringBuilder(File.ReadAllText(Path.Combine(Settings.SystemFolder, "vzor", s2), Encoding.ASCII));
+			StringBuilder buffer = new StringBuilder(File.ReadAllText(Path.Combine(Settings.SystemFolder, "vzor", souborVzoru), Encoding.ASCII));
 			ZkouskyReplacement(ref buffer);
 
 			StringBuilder ucastnici = new StringBuilder(1024);
 			foreach (var ucastnik in query) {
-				ucastnici.Append(ucastnik.Plemeno.ToRtf()).Append(RtfTab).Append(ucastnik.JmenoPohlavi.ToRtf()).Append(RtfTab).Append(zk.FetchFlags(ucastnik)).Append(RtfTab).Append(ucastnik.Majitel.ToRtf()).AppendLine(RtfPara)
+				ucastnici.Append(ucastnik.Plemeno.ToRtf()).Append(RtfTab).Append(ucastnik.JmenoPohlavi.ToRtf()).Append(RtfTab).Append(tituly.FetchFlags(ucastnik)).Append(RtfTab).Append(ucastnik.Majitel.ToRtf()).AppendLine(RtfPara)
 				 .Append(RtfTab).AppendFormat("{0}, {1:d}", ucastnik.CisloZapisu.ToRtf(), ucastnik.DatumNarozeni).Append(RtfTab).Append(RtfTab).Append(ucastnik.AdresaMajitele.ToRtf()).Append(RtfPara).AppendLine(RtfPara);
 			}
 			buffer.Replace("$ucastnici$", ucastnici.ToString());
 
-			File.WriteAllText(s1.InWorkFolder(), buffer.ToString(), Encoding.ASCII);
+			File.WriteAllText(souborZpravy.InWorkFolder(), buffer.ToString(), Encoding.ASCII);
 		}
 
 		internal static void ZpravaVR(IEnumerable<TUcastnik> query) {
